@@ -226,7 +226,7 @@ namespace ProgramManager
         /// </summary>
         public ulong AppID;
         public uint Flags;
-        public UInt16 Type;
+        public UInt16 Type { get; set; }
         public string DefaultTask;
         public Guid ProductID;
         /// <summary>

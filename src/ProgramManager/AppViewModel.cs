@@ -7,8 +7,11 @@
 using System;
 using System.ComponentModel;
 using System.Collections.ObjectModel;
+using System.IO;
 using System.IO.IsolatedStorage;
+using System.Runtime.InteropServices;
 using System.Windows;
+using System.Xml.Linq;
 using NativeLib;
 
 namespace ProgramManager
@@ -36,6 +39,79 @@ namespace ProgramManager
         /// </summary>
         public bool IsMultiAppViemMode = false;
         public bool IsMultiDataViemMode = false;
+
+        /// <summary>
+        /// Rebuilds AppItems from the phone's database of installed applications. The native
+        /// GetEDBApplication call fails past the last record, which ends the loop; Path is set
+        /// last, since its setter reads the app's manifest for TilePath.
+        /// </summary>
+        public void LoadAppItems()
+        {
+            INativeInterface INative = Native.CallInterface();
+            this.AppItems.Clear();
+            INative.OpenEDBApplication();
+            try
+            {
+                while (true)
+                {
+                    EDBApplication Application = new EDBApplication();
+                    INative.GetEDBApplication(ref Application);
+                    this.AppItems.Add(new AppModel()
+                    {
+                        AppID = Application.AppID,
+                        ProductID = Application.ProductID,
+                        Type = Application.Type,
+                        Flags = Application.Flags,
+                        ftInstallDate = Application.InstallDate,
+                        AppTitle = Application.AppTitle,
+                        Publisher = Application.Publisher,
+                        Author = Application.Author,
+                        Version = Application.Version,
+                        DefaultTask = Application.DefaultTask,
+                        IconPath = Application.IconPath,
+                        Description = Application.Description,
+                        Path = Application.Path
+                    });
+                }
+            }
+            catch (COMException)
+            {
+            }
+            finally
+            {
+                INative.CloseEDBApplication();
+            }
+        }
+
+        /// <summary>
+        /// Rebuilds DataItems from the backup descriptions, Backup\NAME.xml in the app's isolated
+        /// storage, that ProgramIO.Backup writes.
+        /// </summary>
+        public void LoadDataItems()
+        {
+            this.DataItems.Clear();
+            using (IsolatedStorageFile Store = IsolatedStorageFile.GetUserStoreForApplication())
+            {
+                if (!Store.DirectoryExists("Backup"))
+                    return;
+                foreach (string FileName in Store.GetFileNames(Path.Combine("Backup", "*.xml")))
+                {
+                    string DescPath = Path.Combine("Backup", FileName);
+                    using (IsolatedStorageFileStream Stream = Store.OpenFile(DescPath, FileMode.Open))
+                    {
+                        XElement Desc = XElement.Load(Stream);
+                        this.DataItems.Add(new DataModel()
+                        {
+                            Name = (string)Desc.Element("Name"),
+                            ProductID = (string)Desc.Element("ProductID"),
+                            Date = (string)Desc.Element("Date"),
+                            Path = (string)Desc.Element("Path"),
+                            DescPath = DescPath
+                        });
+                    }
+                }
+            }
+        }
 
         public event PropertyChangedEventHandler PropertyChanged;
 
