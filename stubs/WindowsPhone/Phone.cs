@@ -142,7 +142,6 @@ namespace System.Windows.Navigation
 
         public Uri Uri { get; private set; }
         public Exception Exception { get; private set; }
-        public bool Handled { get; set; }
     }
 }
 

@@ -182,11 +182,9 @@ namespace System.Windows.Markup
 {
     public sealed class XmlLanguage
     {
-        public string IetfLanguageTag { get; private set; }
-
         public static XmlLanguage GetLanguage(string ietfLanguageTag)
         {
-            return new XmlLanguage { IetfLanguageTag = ietfLanguageTag };
+            return new XmlLanguage();
         }
     }
 }
