@@ -24,16 +24,7 @@ namespace ProgramManager
 
         public bool Launch(AppModel AppItem)
         {
-            try
-            {
-                this.INative.W32LaunchSessionByUri("app://{" + AppItem.strProductID + "}/" + AppItem.DefaultTask);
-            }
-            catch (Exception ex)
-            {
-                Console.WriteLine(ex.Message);
-                return false;
-            }
-            return true;
+            return Call(() => this.INative.W32LaunchSessionByUri("app://{" + AppItem.strProductID + "}/" + AppItem.DefaultTask));
         }
 
         /// <summary>
@@ -45,7 +36,7 @@ namespace ProgramManager
             DateTime Now = DateTime.Now;
             string Name = AppItem.AppTitle + "_" + Now.ToString("yyyyMMddHHmmss");
             string BackupPath = @"\My Documents\ProgramManager\Backup\" + Name;
-            try
+            return Call(() =>
             {
                 this.INative.W32CopyDirectory(@"\Applications\Data\{" + AppItem.strProductID + @"}\Data\IsolatedStore", BackupPath);
 
@@ -61,34 +52,27 @@ namespace ProgramManager
                             new XElement("Path", BackupPath)).Save(Stream);
                     }
                 }
-            }
-            catch (Exception ex)
-            {
-                Console.WriteLine(ex.Message);
-                return false;
-            }
-            return true;
+            });
         }
 
         public bool Package(AppModel AppItem)
         {
-            try
-            {
-                this.INative.W32CopyDirectory(AppItem.Path, @"\My Documents\ProgramManager\Package\" + AppItem.AppTitle);
-            }
-            catch (Exception ex)
-            {
-                Console.WriteLine(ex.Message);
-                return false;
-            }
-            return true;
+            return Call(() => this.INative.W32CopyDirectory(AppItem.Path, @"\My Documents\ProgramManager\Package\" + AppItem.AppTitle));
         }
 
         public bool Remove(AppModel AppItem)
         {
+            return Call(() => this.INative.AppBeginUninstall(AppItem.ProductID));
+        }
+
+        /// <summary>
+        /// Runs the work; a failing call is caught, its message written, and reported as false.
+        /// </summary>
+        private static bool Call(Action Work)
+        {
             try
             {
-                this.INative.AppBeginUninstall(AppItem.ProductID);
+                Work();
             }
             catch (Exception ex)
             {
