@@ -37,11 +37,9 @@ namespace PhoneHost
                 catch (Exception ex)
                 {
                     // The phone closes an app that leaves an exception unhandled.
-                    if (!app.RaiseUnhandledException(ex))
-                    {
-                        Console.WriteLine("The app closed: " + ex.GetBaseException().Message);
-                        return 1;
-                    }
+                    app.RaiseUnhandledException();
+                    Console.WriteLine("The app closed: " + ex.GetBaseException().Message);
+                    return 1;
                 }
                 Print(app);
             }

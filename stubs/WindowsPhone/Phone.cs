@@ -16,8 +16,6 @@ namespace Microsoft.Phone.Controls
 {
     public class PhoneApplicationPage : ContentControl
     {
-        internal Uri Source;
-
         public NavigationContext NavigationContext { get; internal set; }
         public NavigationService NavigationService { get; internal set; }
         public ApplicationBar ApplicationBar { get; set; }
@@ -52,10 +50,10 @@ namespace Microsoft.Phone.Controls
                 var assembly = Application.Current.GetType().Assembly;
                 type = assembly.GetType((string)XamlLoader.Read(assembly, parts[0]).Attribute(XamlLoader.X + "Class"), true);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 if (NavigationFailed != null)
-                    NavigationFailed(this, new NavigationFailedEventArgs(source, ex));
+                    NavigationFailed(this, new NavigationFailedEventArgs());
                 return false;
             }
             PhoneApplicationPage page = (PhoneApplicationPage)Activator.CreateInstance(type);
@@ -64,7 +62,6 @@ namespace Microsoft.Phone.Controls
                 query[Uri.UnescapeDataString(pair.Split('=')[0])] = Uri.UnescapeDataString(pair.Substring(pair.IndexOf('=') + 1));
             page.NavigationContext = new NavigationContext(query);
             page.NavigationService = new NavigationService(this);
-            page.Source = source;
             if (this.Content != null)
                 this.backStack.Push((PhoneApplicationPage)this.Content);
             this.Show(page);
@@ -80,7 +77,7 @@ namespace Microsoft.Phone.Controls
         private void Show(PhoneApplicationPage page)
         {
             this.Content = page;
-            NavigationEventArgs e = new NavigationEventArgs(page, page.Source);
+            NavigationEventArgs e = new NavigationEventArgs();
             if (Navigated != null)
                 Navigated(this, e);
             page.OnNavigatedTo(e);
@@ -122,26 +119,10 @@ namespace System.Windows.Navigation
 
     public class NavigationEventArgs : EventArgs
     {
-        internal NavigationEventArgs(object content, Uri uri)
-        {
-            this.Content = content;
-            this.Uri = uri;
-        }
-
-        public object Content { get; private set; }
-        public Uri Uri { get; private set; }
     }
 
     public class NavigationFailedEventArgs : EventArgs
     {
-        internal NavigationFailedEventArgs(Uri uri, Exception exception)
-        {
-            this.Uri = uri;
-            this.Exception = exception;
-        }
-
-        public Uri Uri { get; private set; }
-        public Exception Exception { get; private set; }
     }
 }
 
@@ -213,12 +194,11 @@ namespace Microsoft.Phone.Shell
 
     public class ApplicationBarIconButton
     {
+        /// <summary>The icon is the phone's to draw; nothing reads it here.</summary>
         public ApplicationBarIconButton(Uri iconUri)
         {
-            this.IconUri = iconUri;
         }
 
-        public Uri IconUri { get; set; }
         public string Text { get; set; }
 
         public event EventHandler Click;

@@ -29,16 +29,11 @@ namespace System.Windows
 
         public event EventHandler<ApplicationUnhandledExceptionEventArgs> UnhandledException;
 
-        /// <summary>
-        /// Called by the host for an exception that the app let through; true when a handler
-        /// marked it handled, else the phone closes the app.
-        /// </summary>
-        public bool RaiseUnhandledException(Exception exception)
+        /// <summary>Called by the host for an exception that the app let through, before it closes the app.</summary>
+        public void RaiseUnhandledException()
         {
-            ApplicationUnhandledExceptionEventArgs e = new ApplicationUnhandledExceptionEventArgs(exception);
             if (UnhandledException != null)
-                UnhandledException(this, e);
-            return e.Handled;
+                UnhandledException(this, new ApplicationUnhandledExceptionEventArgs());
         }
 
         public static void LoadComponent(object component, Uri resourceLocator)
@@ -58,13 +53,6 @@ namespace System.Windows
 
     public class ApplicationUnhandledExceptionEventArgs : EventArgs
     {
-        public ApplicationUnhandledExceptionEventArgs(Exception exception)
-        {
-            this.ExceptionObject = exception;
-        }
-
-        public Exception ExceptionObject { get; private set; }
-        public bool Handled { get; set; }
     }
 
     public class SilverlightHost
