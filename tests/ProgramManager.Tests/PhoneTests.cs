@@ -19,7 +19,7 @@ namespace ProgramManager.Tests
         private const string UnitConverter = "{7C9E1B42-0D3F-4A6B-8E2C-5F1A9D7B3E60}";
         private readonly string root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 
-        /// <summary>A fresh copy of stubs/device, and no view model yet, as in a new process.</summary>
+        /// <summary>A fresh copy of stubs/device, no view model and an empty store, as in a new process.</summary>
         public PhoneTests()
         {
             string device = Path.Combine(AppContext.BaseDirectory, "device");
@@ -30,6 +30,10 @@ namespace ProgramManager.Tests
                 File.Copy(file, copy);
             }
             typeof(App).GetField("viewModel", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            // .NET keeps the first isolated storage folder for the process: here, one under the
+            // tests' own folder, emptied for each test.
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", AppContext.BaseDirectory);
+            IsolatedStorageFile.GetUserStoreForApplication().Remove();
         }
 
         public void Dispose()
