@@ -265,7 +265,7 @@ namespace ProgramManager
             {
                 if (this._IconPath != value)
                 {
-                    this._IconPath = value.TrimStart("file://".ToCharArray());
+                    this._IconPath = value.StartsWith("file://") ? value.Substring("file://".Length) : value;
                 }
             }
         }
@@ -304,13 +304,25 @@ namespace ProgramManager
         #region Function
         /// <summary>
         /// Resolves the path as a relative URI through Application.GetResourceStream and decodes
-        /// the image synchronously from that stream with SetSource.
+        /// the image synchronously from that stream with SetSource, then closes the stream. No
+        /// image (null) where there is no path or no such resource.
         /// </summary>
         public BitmapImage LoadBitmap(string BitmapFilePath)
         {
+            if (BitmapFilePath == null)
+            {
+                return null;
+            }
             System.Windows.Resources.StreamResourceInfo sr = App.GetResourceStream(new Uri(BitmapFilePath, UriKind.Relative));
+            if (sr == null)
+            {
+                return null;
+            }
             BitmapImage BIM = new BitmapImage();
-            BIM.SetSource(sr.Stream);
+            using (Stream stream = sr.Stream)
+            {
+                BIM.SetSource(stream);
+            }
 
             return BIM;
         }

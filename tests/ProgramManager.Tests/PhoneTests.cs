@@ -88,11 +88,13 @@ namespace ProgramManager.Tests
 
             Assert.Equal("No Manifest", ((TextBlock)Page(app).FindName("AppTitleText")).Text);
             Assert.Null(App.ViewModel.AppItems[0].TilePath);
+            Assert.Null(App.ViewModel.AppItems[0].Tile);
         }
 
         [Fact]
         public void Start_ListsTheInstalledAppsInTheDatabaseOrder()
         {
+            File.Delete(Local(@"\Applications\Install\" + NotePad + @"\Install\ApplicationIcon.png"));
             App app = Phone.Start(this.root);
 
             Assert.IsType<MainPage>(Page(app));
@@ -103,6 +105,7 @@ namespace ProgramManager.Tests
             Assert.Equal(
                 new object[] { 2UL, UnitConverter.Trim('{', '}'), "Chen Tools", "Chen Tools Ltd.", "2.0.1.0", "Converts lengths, weights and temperatures.", "_default", path, path + @"\Background.png", Directory.GetLastWriteTime(Local(@"\Applications\Install\" + UnitConverter)).ToString() },
                 new object[] { app1.AppID, app1.strProductID, app1.Author, app1.Publisher, app1.Version, app1.Description, app1.DefaultTask, app1.Path, app1.TilePath, app1.InstallDate });
+            Assert.Equal(new[] { false, true, true }, App.ViewModel.AppItems.Select(item => item.Icon != null));
             Assert.Empty(App.ViewModel.DataItems);
         }
 
