@@ -25,10 +25,10 @@ namespace ProgramManager
         {
             this.INative = Native.CallInterface();
 
-            #region IsMultiAppViemMode
+            #region IsMultiAppViewMode
             // Checkbox visibility follows the view model's multi-select flag at creation; later
             // switches must be pushed through IsCheckBoxVisibility.
-            if (App.ViewModel.IsMultiAppViemMode)
+            if (App.ViewModel.IsMultiAppViewMode)
                 this._IsCheckBoxVisibility = Visibility.Visible;
             else
                 this._IsCheckBoxVisibility = Visibility.Collapsed;
@@ -36,7 +36,7 @@ namespace ProgramManager
             #endregion
         }
 
-        #region IsMultiAppViemMode
+        #region IsMultiAppViewMode
         private Visibility _IsCheckBoxVisibility;
         public Visibility IsCheckBoxVisibility
         {

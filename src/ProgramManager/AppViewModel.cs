@@ -37,8 +37,8 @@ namespace ProgramManager
         /// The AppModel and DataModel constructors read these flags once, so a change affects only
         /// items created afterward.
         /// </summary>
-        public bool IsMultiAppViemMode = false;
-        public bool IsMultiDataViemMode = false;
+        public bool IsMultiAppViewMode = false;
+        public bool IsMultiDataViewMode = false;
 
         /// <summary>
         /// Rebuilds AppItems from the phone's database of installed applications. The native

@@ -16,7 +16,7 @@ namespace ProgramManager
         {
             // Reading App.ViewModel creates the shared view model if nothing has touched it yet;
             // items built before the flag changes keep their old visibility.
-            if (App.ViewModel.IsMultiDataViemMode)
+            if (App.ViewModel.IsMultiDataViewMode)
                 this._IsCheckBoxVisibility = Visibility.Visible;
             else
                 this._IsCheckBoxVisibility = Visibility.Collapsed;
@@ -26,7 +26,7 @@ namespace ProgramManager
             this._IsChecked = false;
         }
 
-        #region IsMultiAppViemMode
+        #region IsMultiDataViewMode
         private Visibility _IsCheckBoxVisibility;
         public Visibility IsCheckBoxVisibility
         {
